@@ -1,0 +1,9 @@
+namespace Norbedor.PayClient.Bridge.Requests
+{
+    /// <summary>
+    /// Gets a refresh list of devices registered on the Bridge.
+    /// </summary>
+    public class GetDevicesRequest
+    {
+    }
+}

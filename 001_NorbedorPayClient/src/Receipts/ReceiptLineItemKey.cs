@@ -1,0 +1,48 @@
+namespace Norbedor.PayClient.Receipts
+{
+    /// <summary>
+    /// Keys naming each line on a receipt. Prefixes group the lines into payment, clearing,
+    /// merchant and DCC sections. UNKNOWN is first, so it is also the default value of an unset
+    /// key.
+    /// </summary>
+    public enum ReceiptLineItemKey
+    {
+        UNKNOWN,
+        RECEIPT_TYPE,
+        TRANSACTION_TYPE,
+        SUBJECT,
+        IDENTIFIER,
+        AMOUNT_AND_CURRENCY,
+        INCLUDED_TIP_AMOUNT_AND_CURRENCY,
+        DATE,
+        TIME,
+        STATUS_TEXT,
+        STATUS,
+        PAYMENT_DETAILS_SCHEME_OR_LABEL,
+        PAYMENT_DETAILS_MASKED_ACCOUNT,
+        PAYMENT_DETAILS_SOURCE,
+        PAYMENT_DETAILS_EMV_APPLICATION_ID,
+        PAYMENT_DETAILS_ACCOUNT_SEQUENCE_NUMBER,
+        PAYMENT_DETAILS_CUSTOMER_VERIFICATION,
+        PAYMENT_DETAILS_REMAINING_BALANCE,
+        PAYMENT_DETAILS_TC,
+        PAYMENT_DETAILS_AAC,
+        CLEARING_DETAILS_TRANSACTION_IDENTIFIER,
+        CLEARING_DETAILS_ORIGINAL_TRANSACTION_IDENTIFIER,
+        CLEARING_DETAILS_AUTHORIZATION_CODE,
+        CLEARING_DETAILS_MERCHANT_IDENTIFIER,
+        CLEARING_DETAILS_TERMINAL_ID,
+        CLEARING_DETAILS_REASON_CODE,
+        MERCHANT_DETAILS_PUBLIC_NAME,
+        MERCHANT_DETAILS_ADDRESS,
+        MERCHANT_DETAILS_ZIP,
+        MERCHANT_DETAILS_CITY,
+        MERCHANT_DETAILS_COUNTRY,
+        MERCHANT_DETAILS_CONTACT,
+        MERCHANT_DETAILS_ADDITIONAL_INFORMATION,
+        DCC_CONVERSION_RATE,
+        DCC_CONVERTED_AMOUNT_AND_CURRENCY,
+        DCC_DISCLAIMER,
+        DCC_MARKUP
+    }
+}

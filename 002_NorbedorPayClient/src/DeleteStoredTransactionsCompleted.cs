@@ -1,0 +1,10 @@
+using Norbedor.PayClient.Errors;
+
+namespace Norbedor.PayClient
+{
+    /// <summary>
+    /// Delegate invoked when the delete stored transactions operation has been completed.
+    /// </summary>
+    /// <param name="error">An error object containing all details on error.</param>
+    public delegate void DeleteStoredTransactionsCompleted(Error error);
+}
