@@ -4,7 +4,6 @@ using Norbedor.PayClient.Bridge.Responses;
 using Norbedor.PayClient.Devices;
 using Norbedor.PayClient.Errors;
 using Norbedor.PayClient.Model.Scanner;
-using Norbedor.PayClient.Model.Session;
 using Norbedor.PayClient.Modules;
 using Norbedor.PayClient.P3;
 using Norbedor.PayClient.P3.Async.EventArguments;
@@ -14,7 +13,7 @@ using Norbedor.PayClient.Services.Wrapper;
 using Norbedor.PayClient.Transactions;
 using Norbedor.PayClient.Transactions.Actions;
 using Norbedor.PayClient.Transactions.Process;
-using Environment = Norbedor.PayClient.Bridge.Requests.Environment;
+using Environment = Norbedor.PayClient.Environment;
 
 namespace Norbedor.PayClient
 {

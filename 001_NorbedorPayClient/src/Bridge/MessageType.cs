@@ -42,6 +42,8 @@ namespace Norbedor.PayClient.Bridge
         DELETE_CONFIGURATION_RESPONSE,
 
         DELETE_TRANSACTIONS_REQUEST,
-        DELETE_TRANSACTIONS_RESPONSE
+        DELETE_TRANSACTIONS_RESPONSE,
+
+        ERROR
     }
 }

@@ -12,7 +12,7 @@ namespace Norbedor.PayClient.Modules
 {
   /// <summary>
   /// Offline twin of the transaction module: the same process types, built with
-  /// TransactionMode.Offline, plus batch and offline-store operations.
+  /// TransactionMode.OFFLINE, plus batch and offline-store operations.
   /// </summary>
   public class OfflineTransactionModule : IOfflineTransactionModule
   {
@@ -30,7 +30,7 @@ namespace Norbedor.PayClient.Modules
     {
       // Offline run on a terminal; device must not be null because device.Resource is read
       // directly.
-      var executeTransactionProcess = new ExecuteTransactionProcess(new ExecuteTransactionService(P3Bridge.Target as IP3Bridge, device.Resource, TransactionMode.Offline, transactionParameters, transactionProcessParameters)
+      var executeTransactionProcess = new ExecuteTransactionProcess(new ExecuteTransactionService(P3Bridge.Target as IP3Bridge, device.Resource, TransactionMode.OFFLINE, transactionParameters, transactionProcessParameters)
       {
         OnTransactionStatusChanged = statusCallback,
         OnTransactionCompleted = completedCallback,
@@ -44,7 +44,7 @@ namespace Norbedor.PayClient.Modules
     public IProcess AmendTransaction(TransactionParameters transactionParameters, TransactionStatusUpdated statusCallback, TransactionCompleted completedCallback)
     {
       var amendTransactionProcess =
-        new AmendTransactionProcess(new AmendTransactionService(P3Bridge.Target as IP3Bridge, TransactionMode.Offline, transactionParameters)
+        new AmendTransactionProcess(new AmendTransactionService(P3Bridge.Target as IP3Bridge, TransactionMode.OFFLINE, transactionParameters)
         {
           OnAmendTransactionCompleted = completedCallback,
           OnAmendTransactionStatusChanged = statusCallback
@@ -89,7 +89,7 @@ namespace Norbedor.PayClient.Modules
         public IProcess GetTransaction(string transactionIdentifier, GetTransactionCompleted completedCallback)
     {
       var getTransactionProcess =
-        new GetTransactionProcess(new GetTransactionService(this.P3Bridge.Target as IP3Bridge, transactionIdentifier, TransactionMode.Offline)
+        new GetTransactionProcess(new GetTransactionService(this.P3Bridge.Target as IP3Bridge, transactionIdentifier, TransactionMode.OFFLINE)
         {
           OnGetTransactionCompleted =  completedCallback
         });
@@ -103,7 +103,7 @@ namespace Norbedor.PayClient.Modules
       var queryTransactionsProcess =
         new QueryTransactionsProcess(new QueryTransactionsService(this.P3Bridge.Target as IP3Bridge,
             filterParameters, includeReceipts,
-            offset, limit, TransactionMode.Offline)
+            offset, limit, TransactionMode.OFFLINE)
         {
           OnQueryTransactionCompleted = completedCallback
         });

@@ -31,7 +31,7 @@ namespace Norbedor.PayClient.Modules
     {
       // The device overload runs on the given terminal in online mode; device must not be null,
       // since device.Resource is read before any service code runs.
-      var executeTransactionProcess = new ExecuteTransactionProcess(new ExecuteTransactionService(P3Bridge.Target as IP3Bridge, device.Resource, TransactionMode.Online, transactionParameters, transactionProcessParameters)
+      var executeTransactionProcess = new ExecuteTransactionProcess(new ExecuteTransactionService(P3Bridge.Target as IP3Bridge, device.Resource, TransactionMode.ONLINE, transactionParameters, transactionProcessParameters)
       {
         OnTransactionStatusChanged = statusCallback,
         OnTransactionActionRequired = actionCallback,
@@ -81,7 +81,7 @@ namespace Norbedor.PayClient.Modules
       // Amend is not interactive, so only IProcess is returned and no abort or signature calls are
       // offered.
       var amendTransactionProcess =
-        new AmendTransactionProcess(new AmendTransactionService(P3Bridge.Target as IP3Bridge, TransactionMode.Online, transactionParameters)
+        new AmendTransactionProcess(new AmendTransactionService(P3Bridge.Target as IP3Bridge, TransactionMode.ONLINE, transactionParameters)
         {
           OnAmendTransactionCompleted = completedCallback,
           OnAmendTransactionStatusChanged = statusCallback
@@ -93,7 +93,7 @@ namespace Norbedor.PayClient.Modules
     public IProcess GetTransaction(string transactionIdentifier, GetTransactionCompleted completedCallback)
     {
       var getTransactionProcess =
-        new GetTransactionProcess(new GetTransactionService(this.P3Bridge.Target as IP3Bridge, transactionIdentifier, TransactionMode.Online)
+        new GetTransactionProcess(new GetTransactionService(this.P3Bridge.Target as IP3Bridge, transactionIdentifier, TransactionMode.ONLINE)
         {
           OnGetTransactionCompleted = completedCallback
         });
@@ -109,7 +109,7 @@ namespace Norbedor.PayClient.Modules
       var queryTransactionsProcess =
         new QueryTransactionsProcess(new QueryTransactionsService(this.P3Bridge.Target as IP3Bridge,
             filterParameters, includeReceipts,
-            offset, limit, TransactionMode.Online)
+            offset, limit, TransactionMode.ONLINE)
         {
           OnQueryTransactionCompleted = completedCallback
         });
@@ -124,7 +124,7 @@ namespace Norbedor.PayClient.Modules
       public IProcess StartTransaction(string sessionIdentifier, AccountParameters accountParameters, TransactionStatusUpdated statusCallback, TransactionCompleted completedCallback)
     {
       var executeTransactionProcess = new ExecuteTransactionProcess(
-        new ExecuteTransactionService(P3Bridge.Target as IP3Bridge, TransactionMode.Online, sessionIdentifier, accountParameters)
+        new ExecuteTransactionService(P3Bridge.Target as IP3Bridge, TransactionMode.ONLINE, sessionIdentifier, accountParameters)
       {
         OnTransactionStatusChanged = statusCallback,
         OnTransactionCompleted = completedCallback

@@ -107,7 +107,7 @@ namespace Norbedor.PayClient.P3
 
                 tcs.SetResult(new P3ConnectDisconnectResult(false, new Error
                 {
-                    Type = ErrorType.ConnectAndLoginShouldOnlyBeCalledOnce,
+                    Type = ErrorType.PAYCLIENT_ALREADY_CONNECTED_TO_PAYSERVER,
                     Message =
                         "ConnectAndLogin was already called on this connection!",
                     DeveloperMessage =
@@ -141,7 +141,7 @@ namespace Norbedor.PayClient.P3
                         new Error
                         {
                             Type =
-                                ErrorType.CouldntConnectToTheGivenAddress,
+                                ErrorType.PAYCLIENT_ERROR_CONNECTING_TO_PAYSERVER,
                             Message = errorInfo,
                             DeveloperMessage = exception.Message
                         });
@@ -199,7 +199,7 @@ namespace Norbedor.PayClient.P3
                 var error =
                      new P3ConnectDisconnectResult(true, new Error
                      {
-                         Type = ErrorType.CouldntDisconnectFromTheGivenAddress,
+                         Type = ErrorType.PAYCLIENT_ERROR_DISCONNECTING_FROM_PAYSERVER,
                          Message = errorInfo,
                          DeveloperMessage = exception.Message
                      });
@@ -234,12 +234,12 @@ namespace Norbedor.PayClient.P3
         public void SendMessage(string message)
         {
             // Sending while disconnected never throws; the failure reaches every response event as
-            // a NotConnectedToTheGivenAddress error.
+            // a PAYCLIENT_NOT_CONNECTED_TO_PAYSERVER error.
             if (WebSocket == null || !WebSocket.IsAlive())
             {
                 Logger.Debug("Not connected to the PayServer");
                 CreateAndPropogateError("Not connected to the PayServer", "Not connected to the PayServer",
-                    ErrorType.NotConnectedToTheGivenAddress);
+                    ErrorType.PAYCLIENT_NOT_CONNECTED_TO_PAYSERVER);
                 return;
             }
 
@@ -257,7 +257,7 @@ namespace Norbedor.PayClient.P3
             Logger.Debug("WebSocket encountered an error");
             // The errorInfo text is dropped; only the exception's message and stack trace are
             // forwarded.
-            CreateAndPropogateError(exception, ErrorType.WebsocketError);
+            CreateAndPropogateError(exception, ErrorType.PAYCLIENT_CONNECTION_ERROR);
         }
 
         /// <summary>
@@ -271,7 +271,7 @@ namespace Norbedor.PayClient.P3
             {
                 Logger.Debug("WebSocket was closed on remote end");
                 CreateAndPropogateError(reason, "The connection was terminated on the PayServer",
-                                    ErrorType.ConnectionTerminatedByServer);
+                                    ErrorType.PAYCLIENT_CONNECTION_TERMINATED_UNEXPECTEDLY);
                 // The state is set after the error is raised, so handlers of that error still see
                 // CONNECTED.
                 PropagateConnectionStateChange(ConnectionState.DISCONNECTED);
@@ -288,7 +288,7 @@ namespace Norbedor.PayClient.P3
             try
             {
                 // Any parse failure, and any exception from an event handler called below, ends up
-                // as a ResponseProcessFailed error.
+                // as a PAYCLIENT_ERROR_PROCESSING_JSON error.
                 MasterResponseMessage responseMessage = ResponseMessageProcessor.ProcessResponse(message);
                 ResponseEventArgs eventArgs = new ResponseEventArgs(responseMessage);
                 // A null result from the processor, such as for a "null" payload, throws here and
@@ -297,7 +297,7 @@ namespace Norbedor.PayClient.P3
             }
             catch (Exception e)
             {
-                CreateAndPropogateError(e, ErrorType.ResponseProcessFailed);
+                CreateAndPropogateError(e, ErrorType.PAYCLIENT_ERROR_PROCESSING_JSON);
             }
         }
 
@@ -327,7 +327,7 @@ namespace Norbedor.PayClient.P3
                 case Bridge.MessageType.ABORT_OPERATION_RESPONSE:
                     OnAbortOperationResponse?.Invoke(this, eventArgs);
                     break;
-                case Bridge.MessageType.GET_DEVICE_RESPONSE:
+                case Bridge.MessageType.GET_DEVICES_RESPONSE:
                     OnGetDevicesResponse?.Invoke(this, eventArgs);
                     break;
                 case Bridge.MessageType.GET_TRANSACTION_RESPONSE:
@@ -342,10 +342,10 @@ namespace Norbedor.PayClient.P3
                 case Bridge.MessageType.AMEND_TRANSACTION_UPDATE:
                     OnAmendTransactionStatusUpdate?.Invoke(this, eventArgs);
                     break;
-                case Bridge.MessageType.DELETE_OFFLINE_CONFIGURATION_RESPONSE:
+                case Bridge.MessageType.DELETE_CONFIGURATION_RESPONSE:
                     OnDeleteOfflineConfigurationRespose?.Invoke(this, eventArgs);
                     break;
-                case Bridge.MessageType.DELETE_OFFLINE_TRANSACTIONS_RESPONSE:
+                case Bridge.MessageType.DELETE_TRANSACTIONS_RESPONSE:
                     OnDeleteOfflineStoredTransactionsResponse?.Invoke(this, eventArgs);
                     break;
                 case Bridge.MessageType.SUBMIT_SIGNATURE_RESPONSE:
@@ -370,9 +370,9 @@ namespace Norbedor.PayClient.P3
                 case Bridge.MessageType.EXECUTE_TRANSACTION_REQUEST:
                 case Bridge.MessageType.SUBMIT_SIGNATURE_REQUEST:
                 case Bridge.MessageType.AMEND_TRANSACTION_REQUEST:
-                case Bridge.MessageType.DELETE_OFFLINE_CONFIGURATION_REQUEST:
-                case Bridge.MessageType.DELETE_OFFLINE_TRANSACTION_REQUEST:
-                case Bridge.MessageType.GET_DEVICE_REQUEST:
+                case Bridge.MessageType.DELETE_CONFIGURATION_REQUEST:
+                case Bridge.MessageType.DELETE_TRANSACTIONS_REQUEST:
+                case Bridge.MessageType.GET_DEVICES_REQUEST:
                 case Bridge.MessageType.GET_TRANSACTION_REQUEST:
                 case Bridge.MessageType.ABORT_OPERATION_REQUEST:
                 case Bridge.MessageType.QUERY_TRANSACTIONS_REQUEST:

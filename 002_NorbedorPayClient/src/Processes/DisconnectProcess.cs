@@ -8,7 +8,7 @@ using Norbedor.PayClient.P3.Async.Results;
 namespace Norbedor.PayClient.Processes
 {
     /// <summary>
-    /// Disconnects the bridge on a background task and reports success or a DisconnectFailure error
+    /// Disconnects the bridge on a background task and reports success or a PAYCLIENT_ERROR_DISCONNECTING_FROM_PAYSERVER error
     /// once.
     /// </summary>
     class DisconnectProcess : IProcess
@@ -42,7 +42,7 @@ namespace Norbedor.PayClient.Processes
                 Logger.Warn("Disconnect failed, still connected");
                 OnDisconnectCompleted?.Invoke(new Error
                 {
-                    Type = ErrorType.DisconnectFailure,
+                    Type = ErrorType.PAYCLIENT_ERROR_DISCONNECTING_FROM_PAYSERVER,
                 });
             }
             else

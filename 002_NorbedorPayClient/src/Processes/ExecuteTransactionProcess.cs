@@ -38,12 +38,12 @@ namespace Norbedor.PayClient.Processes
         {
             Task.Factory.StartNew(() =>
             {
-                // Null signature data is rejected with an Argument error and nothing is sent.
+                // Null signature data is rejected with a PAYCLIENT_NULL_DIGITAL_SIGNATURE error and nothing is sent.
                 if (signatureData == null)
                 {
                     Error error = new Error
                     {
-                        Type = ErrorType.Argument,
+                        Type = ErrorType.PAYCLIENT_NULL_DIGITAL_SIGNATURE,
                         Message = "Digital signature provided was null",
                         DeveloperMessage = "Digital signature cannot be null"
                     };
@@ -52,7 +52,7 @@ namespace Norbedor.PayClient.Processes
                 }
                 // The raw bytes go as Base64 text; for example 3 bytes become 4 characters.
                 String signatureBase64 = Convert.ToBase64String(signatureData);
-                ExecuteTransactionService.SubmitSignature(SignatureType.MERCHANT_SIGNATURE_ON_DISPLAY, signatureBase64, callback);
+                ExecuteTransactionService.SubmitSignature(SignatureType.DIGITAL, signatureBase64, callback);
             });
         }
 
@@ -61,7 +61,7 @@ namespace Norbedor.PayClient.Processes
             Task.Factory.StartNew(() =>
             {
                 // A signature on the receipt sends no image data, so the payload is null.
-                ExecuteTransactionService.SubmitSignature(SignatureType.MERCHANT_SIGNATURE_ON_RECEIPT, null, callback);
+                ExecuteTransactionService.SubmitSignature(SignatureType.ON_RECEIPT, null, callback);
             });
         }
     }

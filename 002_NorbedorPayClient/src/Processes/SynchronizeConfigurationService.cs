@@ -48,7 +48,7 @@ namespace Norbedor.PayClient.Processes
                 return;
             }
 
-            if (responseMessage.Status == Status.Ok)
+            if (responseMessage.Status == Status.OK)
             {
                 Logger.Info("Response was OK, configuration synchronization was successful");
                 // On OK the response is expected to carry a SynchronizeConfigurationResponse; the

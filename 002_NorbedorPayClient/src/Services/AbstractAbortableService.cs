@@ -42,12 +42,12 @@ namespace Norbedor.PayClient.Services
 		{
             var masterResponseMessage = e.ResponseMessage;
 
-            // A missing response still completes the abort callback, reported as Aborted along
+            // A missing response still completes the abort callback, reported as ERROR along
             // with the bridge error.
             if (masterResponseMessage == null)
             {
                 Logger.Info("Abort Response was null, an error might have occured internally");
-                OnAbortOperationCompleted?.Invoke(AbortStatus.Aborted, e.Error);
+                OnAbortOperationCompleted?.Invoke(AbortStatus.ERROR, e.Error);
                 return;
             }
 
@@ -65,7 +65,7 @@ namespace Norbedor.PayClient.Services
             else
             {
                 Logger.Info("Response was ERROR, Abort Request failed");
-                OnAbortOperationCompleted?.Invoke(AbortStatus.Aborted, masterResponseMessage.Error);
+                OnAbortOperationCompleted?.Invoke(AbortStatus.ERROR, masterResponseMessage.Error);
             }
 		}
 	}

@@ -23,7 +23,7 @@ namespace Norbedor.PayClient.Services
 
 		public RequestMessageBuilder RequestMessageBuilder { get; }
 
-		protected AbstractService(IP3Bridge p3Bridge, string resource)
+		protected AbstractService(IP3Bridge p3Bridge, string resource = null)
 		{
 			P3Bridge = p3Bridge;
 			Tag = Guid.NewGuid().ToString();

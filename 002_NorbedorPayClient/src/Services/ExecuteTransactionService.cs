@@ -84,7 +84,7 @@ namespace Norbedor.PayClient.Services
 		}
 
 		/// <summary>
-		/// Account-based transaction, always in Debit mode, with no device resource.
+		/// Account-based transaction, always in ONLINE mode, with no device resource.
 		/// </summary>
 		public ExecuteTransactionService(IP3Bridge p3Bridge, TransactionParameters transactionParameters,
 			AccountParameters accountParameters) : base(p3Bridge, null)
@@ -93,7 +93,7 @@ namespace Norbedor.PayClient.Services
 
             var requestBuilder = new RequestMessageBuilder(null, Tag);
 
-		    ExecuteTransactionRequestMessage = requestBuilder.BuildExecuteTransactionRequest(TransactionMode.Debit, transactionParameters, accountParameters);
+		    ExecuteTransactionRequestMessage = requestBuilder.BuildExecuteTransactionRequest(TransactionMode.ONLINE, transactionParameters, accountParameters);
             AbortRequestMessage = requestBuilder.BuildAbortRequestMessage();
 		}
 

@@ -53,7 +53,7 @@ namespace Norbedor.PayClient.Services
                 return;
             }
 
-            if (responseMessage.Status == Status.Ok)
+            if (responseMessage.Status == Status.OK)
             {
                 Logger.Info("Response was OK, get transaction was successful");
                 // On OK the response is expected to carry a GetTransactionResponse; a missing body

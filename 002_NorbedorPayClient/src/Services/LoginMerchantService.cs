@@ -51,7 +51,7 @@ namespace Norbedor.PayClient.Services
             }
 
             // Only the OK branch returns devices; every other outcome passes a null list.
-            if (responseMessage.Status == Status.Ok)
+            if (responseMessage.Status == Status.OK)
             {
                 Logger.Info("Response was OK, login merchant was successful");
                 PostConnectAndLoginCompleted(responseMessage.LoginMerchantResponse.Devices, null);

@@ -50,7 +50,7 @@ namespace Norbedor.PayClient.Services
                 return;
             }
 
-            if (responseMessage.Status == Status.Ok)
+            if (responseMessage.Status == Status.OK)
             {
                 Logger.Info("Response was OK, query transaction was successful");
                 // On OK the list comes straight from the response and may be empty.

@@ -60,7 +60,7 @@ namespace Norbedor.PayClient.Services
                 return;
             }
 
-            if (responseMessage.Status == Status.Ok)
+            if (responseMessage.Status == Status.OK)
             {
                 Logger.Info("Response was OK, Scan update received");
                 BarcodeDetails barcodeDetails = responseMessage.ScanBarcodeUpdate.BarcodeDetails;
@@ -88,7 +88,7 @@ namespace Norbedor.PayClient.Services
                 return;
             }
 
-            if (responseMessage.Status == Status.Ok)
+            if (responseMessage.Status == Status.OK)
             {
                 Logger.Info("Response was OK, Scan successful");
                 var barcodeScanProcessDetails = GetBarcodeScanProcessDetails(responseMessage.ScanBarcodeResponse);

@@ -47,7 +47,7 @@ namespace Norbedor.PayClient.Services
                 return;
             }
 
-            if (responseMessage.Status == Status.Ok)
+            if (responseMessage.Status == Status.OK)
             {
                 Logger.Info("Response was OK, submitting the transaction batch was successful");
                 // The details wrap the transaction list from the response; on OK the response body

@@ -123,9 +123,9 @@ namespace Norbedor.PayClient.P3.Util
         /// </summary>
         public MasterRequestMessage BuildExecuteTransactionRequest(string sessionIdentifier)
         {
-            // Only resumes an existing session; GOODS merely fills the constructor's required
+            // Only resumes an existing session; ONLINE merely fills the constructor's required
             // mode.
-            var request = new ExecuteTransactionRequest(TransactionMode.GOODS)
+            var request = new ExecuteTransactionRequest(TransactionMode.ONLINE)
             {
                 SessionIdentifier = sessionIdentifier
             };
@@ -209,7 +209,7 @@ namespace Norbedor.PayClient.P3.Util
 
             return new MasterRequestMessage
             {
-                Type = Bridge.MessageType.DELETE_OFFLINE_CONFIGURATION_REQUEST,
+                Type = Bridge.MessageType.DELETE_CONFIGURATION_REQUEST,
                 Tag = Tag,
                 Resource = Resource,
                 DeleteConfigurationRequest = request
@@ -226,7 +226,7 @@ namespace Norbedor.PayClient.P3.Util
 
             return new MasterRequestMessage
             {
-                Type = Bridge.MessageType.DELETE_OFFLINE_TRANSACTION_REQUEST,
+                Type = Bridge.MessageType.DELETE_TRANSACTIONS_REQUEST,
                 Tag = Tag,
                 Resource = Resource,
                 DeleteTransactionsRequest = request
@@ -242,7 +242,7 @@ namespace Norbedor.PayClient.P3.Util
 
             return new MasterRequestMessage
             {
-                Type = Bridge.MessageType.GET_DEVICE_REQUEST,
+                Type = Bridge.MessageType.GET_DEVICES_REQUEST,
                 Tag = Tag,
                 Resource = Resource,
                 GetDevicesRequest = request

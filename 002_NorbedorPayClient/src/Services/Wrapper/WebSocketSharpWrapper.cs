@@ -2,6 +2,7 @@ using System;
 using NLog;
 using Norbedor.PayClient.P3.Util;
 using WebSocketSharp;
+using Logger = NLog.Logger;
 
 namespace Norbedor.PayClient.Services.Wrapper
 {
