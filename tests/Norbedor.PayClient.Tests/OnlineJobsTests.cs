@@ -45,6 +45,15 @@ namespace Norbedor.PayClient.Tests
         }
 
         [Fact]
+        public void ConnectAndLoginReportsAServerThatCannotBeReached()
+        {
+            var login = Login(new PosClient("127.0.0.1", FreePort()), "secret-1");
+
+            Assert.Null(login.Item1);
+            Assert.Equal(ErrorType.PAYCLIENT_ERROR_CONNECTING_TO_PAYSERVER, login.Item2.Type);
+        }
+
+        [Fact]
         public void DisconnectEndsTheConnection()
         {
             using (var standIn = new StandIn())

@@ -119,10 +119,10 @@ namespace Norbedor.PayClient.P3
             //Setting up the connection opened event handler
             WebSocket.OnOpened = () =>
             {
-                // This handler completes the task, so a second open event on the same attempt
-                // would make SetResult throw.
+                // This handler completes the task; TrySetResult leaves a task that another event
+                // of the same attempt completed first as it is.
                 Logger.Debug("Connection Established");
-                tcs.SetResult(new P3ConnectDisconnectResult(true, null));
+                tcs.TrySetResult(new P3ConnectDisconnectResult(true, null));
 
                 // The state is set after the task result, so a continuation that runs
                 // synchronously may still see the previous state.
@@ -145,22 +145,36 @@ namespace Norbedor.PayClient.P3
                             Message = errorInfo,
                             DeveloperMessage = exception.Message
                         });
-                // SetResult throws if the task is already complete, for example if an error
-                // follows a successful open before the handlers are restored.
-                tcs.SetResult(error);
+                // The task may already be complete, for example if an error follows a successful
+                // open before the handlers are restored, or a close follows this error.
+                tcs.TrySetResult(error);
             };
 
-            // Handlers are assigned before Open so an immediate open or error event is not missed.
+            // websocket-sharp reports a refused or failed connect as a close, not as an error.
+            WebSocket.OnClosed = (code, reason) =>
+            {
+                Logger.Debug("Connection Failed");
+                tcs.TrySetResult(new P3ConnectDisconnectResult(false, new Error
+                {
+                    Type = ErrorType.PAYCLIENT_ERROR_CONNECTING_TO_PAYSERVER,
+                    Message = reason,
+                    DeveloperMessage = "Closed with code " + code
+                }));
+            };
+
+            // Handlers are assigned before Open so an immediate open, error or close event is not
+            // missed.
             WebSocket.Open();
 
-            // Runs after either outcome and restores the permanent error handler, so later errors
-            // go back to the response events.
+            // Runs after either outcome and restores the permanent error and close handlers, so
+            // later errors and closes go back to the response events.
             tcs.Task.ContinueWith(task=>
             {
                 //Removing the event handler, if any of the other Connect functions are called it will be replaced
                 WebSocket.OnOpened = null;
                 //Replacing the event handler
                 WebSocket.OnError = WebSocket_OnError;
+                WebSocket.OnClosed = WebSocket_OnClosed;
             });
 
             return tcs.Task;
