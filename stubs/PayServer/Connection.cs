@@ -63,7 +63,19 @@ namespace PayServer
                 ["ABORT_OPERATION_REQUEST"] = Abort,
                 ["GET_TRANSACTION_REQUEST"] = GetTransaction,
                 ["QUERY_TRANSACTIONS_REQUEST"] = QueryTransactions,
-                ["AMEND_TRANSACTION_REQUEST"] = Amend
+                ["AMEND_TRANSACTION_REQUEST"] = Amend,
+                ["SYNCHRONIZE_CONFIGURATION_REQUEST"] = SynchronizeConfiguration,
+                ["SUBMIT_TRANSACTIONS_BATCH_REQUEST"] = SubmitTransactionsBatch,
+                ["DELETE_TRANSACTIONS_REQUEST"] = request =>
+                {
+                    PayServer.Stores["OFFLINE"].Clear();
+                    Reply(request, "DELETE_TRANSACTIONS_RESPONSE", new JObject());
+                },
+                ["DELETE_CONFIGURATION_REQUEST"] = request =>
+                {
+                    PayServer.OfflineConfiguration = null;
+                    Reply(request, "DELETE_CONFIGURATION_RESPONSE", new JObject());
+                }
             };
         }
 
@@ -98,6 +110,11 @@ namespace PayServer
             if (!(account != null && resource == null) && PayServer.FindDevice(resource) == null)
             {
                 Fail(request, "EXECUTE_TRANSACTION_RESPONSE", "POS_ACCESSORY_NOT_FOUND", "No device at " + resource);
+                return;
+            }
+            if (mode == "OFFLINE" && PayServer.OfflineConfiguration != "ENABLED")
+            {
+                Fail(request, "EXECUTE_TRANSACTION_RESPONSE", "POS_SDK_CONFIGURATION_MISSING", "No offline configuration enables offline mode");
                 return;
             }
             if (sessionIdentifier != null && (!PayServer.Settings.Sessions.TryGetValue(sessionIdentifier, out parameters)
@@ -265,6 +282,39 @@ namespace PayServer
                 return;
             }
             Reply(request, "AMEND_TRANSACTION_RESPONSE", Body("APPROVED", "APPROVED", "Approved", run.Transaction));
+        }
+
+        void SynchronizeConfiguration(JObject request)
+        {
+            PayServer.OfflineConfiguration = PayServer.Settings.OfflineMode;
+            Reply(request, "SYNCHRONIZE_CONFIGURATION_RESPONSE",
+                new JObject { ["configurationDetails"] = new JObject { ["offlineMode"] = PayServer.OfflineConfiguration } });
+        }
+
+        /// <summary>
+        /// Submits every offline transaction: each is approved or declined by declineLimit and
+        /// moves to the online store.
+        /// </summary>
+        void SubmitTransactionsBatch(JObject request)
+        {
+            var online = new Terminal(PayServer, "ONLINE");
+            var submitted = new JArray();
+            foreach (var transaction in PayServer.Stores["OFFLINE"])
+            {
+                var status = online.Approval(transaction);
+                Terminal.Settle(transaction, status, status == "DECLINED" ? "DECLINED_AMOUNT_EXCEEDS_LIMIT" : "APPROVED");
+                online.Store.Add(transaction);
+                submitted.Add(new JObject
+                {
+                    ["identifier"] = transaction["identifier"],
+                    ["statusDetails"] = transaction["statusDetails"],
+                    ["refundDetails"] = transaction["refundDetails"]
+                });
+            }
+            PayServer.Stores["OFFLINE"].Clear();
+            var declined = submitted.Any(transaction => (string)transaction["statusDetails"]["code"] != "APPROVED");
+            Reply(request, "SUBMIT_TRANSACTIONS_BATCH_RESPONSE", new JObject { ["transactions"] = submitted },
+                declined ? "POS_TRANSACTION_DECLINED" : null, declined ? "Some transactions were declined" : null);
         }
 
         static JObject Body(string state, string stateDetails, string information, JObject transaction)
