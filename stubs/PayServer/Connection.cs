@@ -21,6 +21,11 @@ namespace PayServer
         /// </summary>
         Dictionary<string, Terminal.Run> WaitingForSignature { get; } = new Dictionary<string, Terminal.Run>();
 
+        /// <summary>
+        /// Scans still open, by the tag of their request.
+        /// </summary>
+        Dictionary<string, JObject> OpenScans { get; } = new Dictionary<string, JObject>();
+
         protected override void OnMessage(MessageEventArgs e)
         {
             lock (PayServer)
@@ -71,6 +76,7 @@ namespace PayServer
                     PayServer.Stores["OFFLINE"].Clear();
                     Reply(request, "DELETE_TRANSACTIONS_RESPONSE", new JObject());
                 },
+                ["SCAN_BARCODE_REQUEST"] = ScanBarcode,
                 ["DELETE_CONFIGURATION_REQUEST"] = request =>
                 {
                     PayServer.OfflineConfiguration = null;
@@ -221,6 +227,14 @@ namespace PayServer
         {
             var target = (string)request["referenceTag"] ?? "";
             Terminal.Run run;
+            JObject scan;
+            if (OpenScans.TryGetValue(target, out scan))
+            {
+                OpenScans.Remove(target);
+                Reply(request, "ABORT_OPERATION_RESPONSE", new JObject { ["abortStatus"] = "OK" });
+                Reply(scan, "SCAN_BARCODE_RESPONSE", new JObject { ["state"] = "ABORTED", ["stateDetails"] = "ABORTED" });
+                return;
+            }
             if (!WaitingForSignature.TryGetValue(target, out run))
             {
                 Reply(request, "ABORT_OPERATION_RESPONSE", new JObject { ["abortStatus"] = "NOTHING_TO_ABORT" });
@@ -282,6 +296,34 @@ namespace PayServer
                 return;
             }
             Reply(request, "AMEND_TRANSACTION_RESPONSE", Body("APPROVED", "APPROVED", "Approved", run.Transaction));
+        }
+
+        /// <summary>
+        /// The terminal's scanner sees the settings' barcodes in order, one queue for the server: a
+        /// SINGLE scan ends with the next one, a CONTINUOUS scan reports each and stays open. With
+        /// no barcode left, the scan waits.
+        /// </summary>
+        void ScanBarcode(JObject request)
+        {
+            if (PayServer.FindDevice((string)request["resource"]) == null)
+            {
+                Reply(request, "SCAN_BARCODE_RESPONSE", new JObject { ["state"] = "FAILED", ["stateDetails"] = "FAILED" },
+                    "POS_ACCESSORY_NOT_FOUND", "No device at " + request["resource"]);
+                return;
+            }
+            Reply(request, "SCAN_BARCODE_UPDATE", new JObject { ["state"] = "WAITING_FOR_SCAN", ["stateDetails"] = "WAITING_FOR_SCAN" });
+            var single = (string)request["scanBarcodeRequest"]?["startScanParameters"]?["scanMode"] != "CONTINUOUS";
+            while (PayServer.Barcodes.Count > 0)
+            {
+                var barcode = new JObject { ["barcode"] = PayServer.Barcodes.Dequeue() };
+                if (single)
+                {
+                    Reply(request, "SCAN_BARCODE_RESPONSE", new JObject { ["state"] = "COMPLETED", ["stateDetails"] = "COMPLETED", ["barcodeDetails"] = barcode });
+                    return;
+                }
+                Reply(request, "SCAN_BARCODE_UPDATE", new JObject { ["state"] = "WAITING_FOR_SCAN", ["stateDetails"] = "WAITING_FOR_SCAN", ["barcodeDetails"] = barcode });
+            }
+            OpenScans[(string)request["tag"]] = request;
         }
 
         void SynchronizeConfiguration(JObject request)
