@@ -43,7 +43,7 @@ namespace PayServer
 
                 var type = (string)request["type"];
                 Action<JObject> handler;
-                if (type == null || !Handlers().TryGetValue(type, out handler))
+                if (type == null || !Handlers.TryGetValue(type, out handler))
                 {
                     Reply(request, "ERROR", null, "PAYSERVER_MESSAGE_VALIDATION", "Unhandled message type " + type);
                     return;
@@ -57,9 +57,14 @@ namespace PayServer
             }
         }
 
-        Dictionary<string, Action<JObject>> Handlers()
+        /// <summary>
+        /// The request types this stand-in handles; any other type gets an ERROR reply.
+        /// </summary>
+        Dictionary<string, Action<JObject>> Handlers { get; }
+
+        public Connection()
         {
-            return new Dictionary<string, Action<JObject>>
+            Handlers = new Dictionary<string, Action<JObject>>
             {
                 ["LOGIN_MERCHANT_REQUEST"] = Login,
                 ["GET_DEVICES_REQUEST"] = request => Reply(request, "GET_DEVICES_RESPONSE", new JObject { ["devices"] = PayServer.Settings.Devices }),
