@@ -147,7 +147,7 @@ namespace PayServer
                     return new Run { Transaction = original, Original = original };
                 case "REFUND":
                     var amount = (decimal?)parameters["amount"] ?? Left(original);
-                    if (amount > Left(original))
+                    if (amount <= 0m || amount > Left(original))
                     {
                         return null;
                     }

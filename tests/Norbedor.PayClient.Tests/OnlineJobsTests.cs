@@ -192,6 +192,8 @@ namespace Norbedor.PayClient.Tests
 
                 var tooMuch = Start(client, device, Parameters.Refund(charge.Identifier).AmountAndCurrency(1m, Currency.EUR).Build());
                 Assert.Equal(ErrorType.POS_TRANSACTION_INVALID, tooMuch.Error.Type);
+                var nothingLeft = Start(client, device, Parameters.Refund(charge.Identifier).Build());
+                Assert.Equal(ErrorType.POS_TRANSACTION_INVALID, nothingLeft.Error.Type);
 
                 var standalone = Start(client, device, Parameters.Refund(7.5m, Currency.EUR).Subject("Return").Build()).Transaction;
                 Assert.Equal(TransactionType.REFUND, standalone.Type);
