@@ -66,6 +66,7 @@ namespace Norbedor.PayClient.Tests
         {
             var transaction = JsonConvert.DeserializeObject<Transaction>("{\"createdTimeZone\":\"+01:30\"}");
             Assert.Equal(new TimeSpan(1, 30, 0), transaction.CreatedTimeZone);
+            Assert.Equal(new TimeSpan(-3, -30, 0), JsonConvert.DeserializeObject<Transaction>("{\"createdTimeZone\":\"-03:30\"}").CreatedTimeZone);
             Assert.Null(JsonConvert.DeserializeObject<Transaction>("{}").CreatedTimeZone);
         }
     }
