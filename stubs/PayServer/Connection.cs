@@ -50,7 +50,8 @@ namespace PayServer
                 }
                 if (!LoggedIn && type != "LOGIN_MERCHANT_REQUEST")
                 {
-                    Reply(request, ResponseType(type), new JObject(), "POS_SERVER_AUTHENTICATION_FAILED", "Not logged in");
+                    // Refused before any processing, so the reply carries no body.
+                    Reply(request, ResponseType(type), null, "POS_SERVER_AUTHENTICATION_FAILED", "Not logged in");
                     return;
                 }
                 handler(request);

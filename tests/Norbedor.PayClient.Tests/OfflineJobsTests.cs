@@ -100,6 +100,12 @@ namespace Norbedor.PayClient.Tests
                 Assert.Equal(TransactionStatus.APPROVED, approved.Status);
                 Assert.Equal(TransactionStatus.DECLINED, Get(client, over.Identifier).Item1.Status);
                 Assert.Empty(SubmitBatch(client).Item1.Transactions);
+
+                var refused = standIn.Client();
+                Login(refused, "wrong");
+                var unprocessed = SubmitBatch(refused);
+                Assert.Equal(ErrorType.POS_SERVER_AUTHENTICATION_FAILED, unprocessed.Item2.Type);
+                Assert.Empty(unprocessed.Item1.Transactions);
             }
         }
 

@@ -30,6 +30,13 @@ namespace Norbedor.PayClient.Tests
                 Assert.Null(result.Item3);
                 Assert.Equal("4006381333931", result.Item1.Barcode);
                 Assert.Equal(BarcodeScanState.COMPLETED, result.Item2.State);
+
+                var refused = standIn.Client();
+                Login(refused, "wrong");
+                var unscanned = new TaskCompletionSource<Error>();
+                refused.ScanBarcode(device, new StartScanParameters.Builder().ScanMode(ScanMode.SINGLE).Build(), (barcode, details) => { },
+                    (barcode, details, error) => unscanned.TrySetResult(error));
+                Assert.Equal(ErrorType.POS_SERVER_AUTHENTICATION_FAILED, Wait(unscanned).Type);
             }
         }
 

@@ -99,9 +99,9 @@ namespace Norbedor.PayClient.Services
             {
                 Logger.Info("Response was ERROR, Scan failed");
                 // On failure the barcode and process details are still read from the response, so
-                // the callback can get partial data along with the error.
-                var barcodeScanProcessDetails = GetBarcodeScanProcessDetails(responseMessage.ScanBarcodeResponse);
-                var barcodeDetails = responseMessage.ScanBarcodeResponse.BarcodeDetails;
+                // the callback can get partial data along with the error; without a body both are null.
+                var barcodeScanProcessDetails = responseMessage.ScanBarcodeResponse == null ? null : GetBarcodeScanProcessDetails(responseMessage.ScanBarcodeResponse);
+                var barcodeDetails = responseMessage.ScanBarcodeResponse?.BarcodeDetails;
                 PostStartScanCompleted(barcodeDetails, barcodeScanProcessDetails, responseMessage.Error);
             }
         }

@@ -58,9 +58,9 @@ namespace Norbedor.PayClient.Services
             else
             {
                 // An error status may mean only part of the batch failed, so the transaction list
-                // is still passed along with the error.
+                // is still passed along with the error; a reply without a body gives empty lists.
                 Logger.Info("Response was ERROR, submitting transactions (partially) failed");
-                SubmitTransactionsBatchProcessDetails submitTransactionsBatchProcessDetails = new SubmitTransactionsBatchProcessDetails(responseMessage.SubmitTransactionsBatchResponse.Transactions);
+                SubmitTransactionsBatchProcessDetails submitTransactionsBatchProcessDetails = new SubmitTransactionsBatchProcessDetails(responseMessage.SubmitTransactionsBatchResponse?.Transactions);
                 PosSubmitTransactionsBatchServiceCompleted(submitTransactionsBatchProcessDetails, responseMessage.Error);
             }
         }
