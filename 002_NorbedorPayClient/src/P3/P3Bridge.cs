@@ -146,8 +146,12 @@ namespace Norbedor.PayClient.P3
                             DeveloperMessage = exception.Message
                         });
                 // The task may already be complete, for example if an error follows a successful
-                // open before the handlers are restored, or a close follows this error.
-                tcs.TrySetResult(error);
+                // open before the handlers are restored, or a close follows this error; an error
+                // after a successful open goes on to the response events.
+                if (!tcs.TrySetResult(error) && tcs.Task.Result.IsConnected)
+                {
+                    WebSocket_OnError(exception, errorInfo);
+                }
             };
 
             // websocket-sharp reports a refused or failed connect as a close, not as an error.
@@ -202,7 +206,8 @@ namespace Norbedor.PayClient.P3
                 Logger.Debug("Disconnection successful");
                 // IsConnected false means the close succeeded; the error path uses true because
                 // the socket is taken to still be open.
-                tcs.SetResult(new P3ConnectDisconnectResult(false, null));
+                // An error event may have completed the task first; the state still changes.
+                tcs.TrySetResult(new P3ConnectDisconnectResult(false, null));
 
                 PropagateConnectionStateChange(ConnectionState.DISCONNECTED);
 
@@ -217,7 +222,7 @@ namespace Norbedor.PayClient.P3
                          Message = errorInfo,
                          DeveloperMessage = exception.Message
                      });
-                tcs.SetResult(error);
+                tcs.TrySetResult(error);
             };
        
 
