@@ -109,11 +109,11 @@ namespace Norbedor.PayClient.P3.Util
                 AccountParameters = accountParameters
             };
 
-            // This overload sets no Resource on the message, unlike the other builders.
             return new MasterRequestMessage
             {
                 Type = Bridge.MessageType.EXECUTE_TRANSACTION_REQUEST,
                 Tag = Tag,
+                Resource = Resource,
                 ExecuteTransactionRequest = request
             };
         }
