@@ -25,8 +25,8 @@ namespace Norbedor.PayClient.Transactions.Builders
 
 		public ActivationBuilder(decimal amount, Currency currency)
 		{
-			_Amount = new decimal?(amount);
-			_Currency = new Currency?(currency);
+			_Amount = amount;
+			_Currency = currency;
 		}
 
 		public ActivationBuilder Subject(string subject)
@@ -59,7 +59,7 @@ namespace Norbedor.PayClient.Transactions.Builders
 
 		public ActivationBuilder Workflow(TransactionWorkflowType workflow)
 		{
-			_Workflow = new TransactionWorkflowType?(workflow);
+			_Workflow = workflow;
 			return this;
 		}
 

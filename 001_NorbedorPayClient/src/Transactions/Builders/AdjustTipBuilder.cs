@@ -15,8 +15,8 @@ namespace Norbedor.PayClient.Transactions.Builders
 		public AdjustTipBuilder(string transactionIdentifier, decimal amount, Currency currency)
 		{
 			_ReferencedTransactionIdentifier = transactionIdentifier;
-			_Amount = new decimal?(amount);
-			_Currency = new Currency?(currency);
+			_Amount = amount;
+			_Currency = currency;
 		}
 
 		public TransactionParameters Build()

@@ -19,8 +19,8 @@ namespace Norbedor.PayClient.Transactions.Builders
 
 		public CaptureBuilder AmountAndCurrency(decimal amount, Currency currency)
 		{
-			_Amount = new decimal?(amount);
-			_Currency = new Currency?(currency);
+			_Amount = amount;
+			_Currency = currency;
 			return this;
 		}
 

@@ -40,8 +40,8 @@ namespace Norbedor.PayClient.Transactions.Builders
 		/// </summary>
 		public ChargeBuilder(decimal amount, Currency currency)
 		{
-			_Amount = new decimal?(amount);
-			_Currency = new Currency?(currency);
+			_Amount = amount;
+			_Currency = currency;
 			_AutoCapture = true;
 		}
 
@@ -65,7 +65,7 @@ namespace Norbedor.PayClient.Transactions.Builders
 
 		public ChargeBuilder ApplicationFee(decimal applicationFee)
 		{
-			_ApplicationFee = new decimal?(applicationFee);
+			_ApplicationFee = applicationFee;
 			return this;
 		}
 
@@ -74,7 +74,7 @@ namespace Norbedor.PayClient.Transactions.Builders
 		/// </summary>
 		public ChargeBuilder IncludedTipAmount(decimal includedTipAmout)
 		{
-			_IncludedTipAmount = new decimal?(includedTipAmout);
+			_IncludedTipAmount = includedTipAmout;
 			return this;
 		}
 
@@ -104,13 +104,13 @@ namespace Norbedor.PayClient.Transactions.Builders
 
 		public ChargeBuilder Workflow(TransactionWorkflowType workflow)
 		{
-			_Workflow = new TransactionWorkflowType?(workflow);
+			_Workflow = workflow;
 			return this;
 		}
 
 		public ChargeBuilder Scheme(PaymentDetailsScheme scheme)
 		{
-			_Scheme = new PaymentDetailsScheme?(scheme);
+			_Scheme = scheme;
 			return this;
 		}
 

@@ -29,14 +29,14 @@ namespace Norbedor.PayClient.Transactions.Builders
 		/// </summary>
 		public RefundBuilder AmountAndCurrency(decimal amount, Currency currency)
 		{
-			_Amount = new decimal?(amount);
-			_Currency = new Currency?(currency);
+			_Amount = amount;
+			_Currency = currency;
 			return this;
 		}
 
 		public RefundBuilder Workflow(TransactionWorkflowType workflow)
 		{
-			_Workflow = new TransactionWorkflowType?(workflow);
+			_Workflow = workflow;
 			return this;
 		}
 

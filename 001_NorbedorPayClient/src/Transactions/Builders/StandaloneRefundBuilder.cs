@@ -30,13 +30,13 @@ namespace Norbedor.PayClient.Transactions.Builders
 		/// </summary>
 		public StandaloneRefundBuilder(decimal amount, Currency currency)
 		{
-			_Amount = new decimal?(amount);
-			_Currency = new Currency?(currency);
+			_Amount = amount;
+			_Currency = currency;
 		}
 
 		public StandaloneRefundBuilder Workflow(TransactionWorkflowType transactionWorkflowType)
 		{
-			_TransactionWorkflowType = new TransactionWorkflowType?(transactionWorkflowType);
+			_TransactionWorkflowType = transactionWorkflowType;
 			return this;
 		}
 
@@ -60,7 +60,7 @@ namespace Norbedor.PayClient.Transactions.Builders
 
 		public StandaloneRefundBuilder ApplicationFee(decimal applicationfee)
 		{
-			_ApplicationFee = new decimal?(applicationfee);
+			_ApplicationFee = applicationfee;
 			return this;
 		}
 

@@ -30,19 +30,19 @@ namespace Norbedor.PayClient.Transactions.Process.Steps
 			/// </summary>
 			public AskForCustomTip.Builder SuggestedAmount(decimal suggestedAmount)
 			{
-				_SuggestedAmount = new decimal?(suggestedAmount);
+				_SuggestedAmount = suggestedAmount;
 				return this;
 			}
 
 			public AskForCustomTip.Builder MaxTipAmount(decimal maxTipAmount)
 			{
-				_MaxTipAmount = new decimal?(maxTipAmount);
+				_MaxTipAmount = maxTipAmount;
 				return this;
 			}
 
 			public AskForCustomTip.Builder MaxTipPercentage(decimal maxTipPercentage)
 			{
-				_MaxTipPercentage = new decimal?(maxTipPercentage);
+				_MaxTipPercentage = maxTipPercentage;
 				return this;
 			}
 

@@ -21,7 +21,7 @@ namespace Norbedor.PayClient.Transactions.Process.Steps
 
 		public AskForFixedTipStepParametersBuilder Percentage(decimal percentage)
 		{
-			_Percentage = new decimal?(percentage);
+			_Percentage = percentage;
 			return this;
 		}
 

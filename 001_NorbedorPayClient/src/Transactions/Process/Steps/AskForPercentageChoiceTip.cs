@@ -46,15 +46,15 @@ namespace Norbedor.PayClient.Transactions.Process.Steps
 		/// </summary>
 		public AskForPercentageChoiceTipStepParametersBuilder Percentages(decimal percentage1, decimal percentage2, decimal percentage3)
 		{
-			Percentage1 = new decimal?(percentage1);
-			Percentage2 = new decimal?(percentage2);
-			Percentage3 = new decimal?(percentage3);
+			Percentage1 = percentage1;
+			Percentage2 = percentage2;
+			Percentage3 = percentage3;
 			return this;
 		}
 
 		public AskForPercentageChoiceTipStepParametersBuilder ShowTotalAmountConfirmationScreen(bool showTotalAmountConfirmationScreen)
 		{
-			_ShowTotalAmountConfirmationScreen = new bool?(showTotalAmountConfirmationScreen);
+			_ShowTotalAmountConfirmationScreen = showTotalAmountConfirmationScreen;
 			return this;
 		}
 

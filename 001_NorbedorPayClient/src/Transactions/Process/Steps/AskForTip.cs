@@ -50,7 +50,7 @@ namespace Norbedor.PayClient.Transactions.Process.Steps
 
 		public AskForTipAmountStepParametersBuilder SuggestedAmount(decimal suggestedAmount)
 		{
-			_SuggestedAmount = new decimal?(suggestedAmount);
+			_SuggestedAmount = suggestedAmount;
 			return this;
 		}
 
@@ -68,7 +68,7 @@ namespace Norbedor.PayClient.Transactions.Process.Steps
 
 		public AskForTipAmountStepParametersBuilder MaxTipAmount(decimal maxTipAmount)
 		{
-			_MaxTipAmount = new decimal?(maxTipAmount);
+			_MaxTipAmount = maxTipAmount;
 			return this;
 		}
 
