@@ -58,8 +58,6 @@ namespace Norbedor.PayClient.Services
 			P3Bridge.OnExecuteTransactionResponse += OnExecuteTransactionResponse;
 			P3Bridge.OnExecuteTransactionStatusUpdate += OnExecuteTransactionStatusUpdate;
 
-			var builder = new RequestMessageBuilder(null, Tag);
-
 		    ExecuteTransactionRequestMessage = RequestMessageBuilder.BuildExecuteTransactionRequest(
                 transactionMode, 
                 sessionIdentifier, 
@@ -67,20 +65,17 @@ namespace Norbedor.PayClient.Services
 		}
 
 		/// <summary>
-		/// Continues an existing session on a device; the abort message comes from a second builder
-		/// with the same resource and tag.
+		/// Continues an existing session on a device; the abort message carries the same resource
+		/// and tag.
 		/// </summary>
 		public ExecuteTransactionService(IP3Bridge p3Bridge, string resourcePath, string sessionIdentifier) :
 			base(p3Bridge, resourcePath)
 		{
 			Init();
 
-			var builder = new RequestMessageBuilder(resourcePath, Tag);
-			var masterRequestMessage = RequestMessageBuilder.BuildExecuteTransactionRequest(sessionIdentifier);
+			ExecuteTransactionRequestMessage = RequestMessageBuilder.BuildExecuteTransactionRequest(sessionIdentifier);
 
-			ExecuteTransactionRequestMessage = masterRequestMessage;
-
-		    AbortRequestMessage = builder.BuildAbortRequestMessage();
+		    AbortRequestMessage = RequestMessageBuilder.BuildAbortRequestMessage();
 		}
 
 		/// <summary>
@@ -91,10 +86,8 @@ namespace Norbedor.PayClient.Services
 		{
 			Init();
 
-            var requestBuilder = new RequestMessageBuilder(null, Tag);
-
-		    ExecuteTransactionRequestMessage = requestBuilder.BuildExecuteTransactionRequest(TransactionMode.ONLINE, transactionParameters, accountParameters);
-            AbortRequestMessage = requestBuilder.BuildAbortRequestMessage();
+		    ExecuteTransactionRequestMessage = RequestMessageBuilder.BuildExecuteTransactionRequest(TransactionMode.ONLINE, transactionParameters, accountParameters);
+            AbortRequestMessage = RequestMessageBuilder.BuildAbortRequestMessage();
 		}
 
 		/// <summary>

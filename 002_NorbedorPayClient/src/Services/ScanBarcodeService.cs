@@ -34,10 +34,8 @@ namespace Norbedor.PayClient.Services
             Init();
             // Both messages share this service's tag, so the abort targets this scan and its
             // replies pass the tag filter.
-            var messageBuilder = new RequestMessageBuilder(resourcePath, Tag);
-
-            ScanBarcodeRequestMessage = messageBuilder.BuildScanBarcodeRequestMessage(startScanParameters);
-            AbortRequestMessage = messageBuilder.BuildAbortRequestMessage();
+            ScanBarcodeRequestMessage = RequestMessageBuilder.BuildScanBarcodeRequestMessage(startScanParameters);
+            AbortRequestMessage = RequestMessageBuilder.BuildAbortRequestMessage();
         }
 
         /// <summary>
