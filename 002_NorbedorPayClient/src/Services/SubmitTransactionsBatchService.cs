@@ -36,7 +36,7 @@ namespace Norbedor.PayClient.Services
             if (responseMessage == null)
             {
                 Logger.Info("Response was null, an error might have occured internally");
-                PosSubmitTransactionsBatchServiceCompleted(null, responseEventArgs.Error);
+                PostSubmitTransactionsBatchCompleted(null, responseEventArgs.Error);
                 return;
             }
 
@@ -53,7 +53,7 @@ namespace Norbedor.PayClient.Services
                 // The details wrap the transaction list from the response; on OK the response body
                 // is assumed present.
                 SubmitTransactionsBatchProcessDetails submitTransactionsBatchProcessDetails = new SubmitTransactionsBatchProcessDetails(responseMessage.SubmitTransactionsBatchResponse.Transactions);
-                PosSubmitTransactionsBatchServiceCompleted(submitTransactionsBatchProcessDetails, null);
+                PostSubmitTransactionsBatchCompleted(submitTransactionsBatchProcessDetails, null);
             }
             else
             {
@@ -61,14 +61,14 @@ namespace Norbedor.PayClient.Services
                 // is still passed along with the error; a reply without a body gives empty lists.
                 Logger.Info("Response was ERROR, submitting transactions (partially) failed");
                 SubmitTransactionsBatchProcessDetails submitTransactionsBatchProcessDetails = new SubmitTransactionsBatchProcessDetails(responseMessage.SubmitTransactionsBatchResponse?.Transactions);
-                PosSubmitTransactionsBatchServiceCompleted(submitTransactionsBatchProcessDetails, responseMessage.Error);
+                PostSubmitTransactionsBatchCompleted(submitTransactionsBatchProcessDetails, responseMessage.Error);
             }
         }
 
         /// <summary>
         /// Callback first, then unsubscribe; later batch responses with this tag are then ignored.
         /// </summary>
-        private void PosSubmitTransactionsBatchServiceCompleted(SubmitTransactionsBatchProcessDetails submitTransactionsBatchProcessDetails, Error error)
+        private void PostSubmitTransactionsBatchCompleted(SubmitTransactionsBatchProcessDetails submitTransactionsBatchProcessDetails, Error error)
         {
             OnSubmitTransactionsBatchCompleted?.Invoke(submitTransactionsBatchProcessDetails, error);
             Teardown();
