@@ -1,4 +1,3 @@
-using Websocketsharp = WebSocketSharp;
 using System;
 
 namespace Norbedor.PayClient.Services.Wrapper
