@@ -5,7 +5,6 @@ using Norbedor.PayClient.Errors;
 using Norbedor.PayClient.Modules;
 using Norbedor.PayClient.P3;
 using Norbedor.PayClient.P3.Async.EventArguments;
-using Norbedor.PayClient.P3.Util;
 using Norbedor.PayClient.Processes;
 using Norbedor.PayClient.Transactions;
 using Norbedor.PayClient.Transactions.Actions;

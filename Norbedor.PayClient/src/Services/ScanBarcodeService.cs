@@ -7,7 +7,6 @@ using Norbedor.PayClient.Errors;
 using Norbedor.PayClient.Model.Scanner;
 using Norbedor.PayClient.P3;
 using Norbedor.PayClient.P3.Async.EventArguments;
-using Norbedor.PayClient.P3.Util;
 
 namespace Norbedor.PayClient.Services
 {
